@@ -1,0 +1,26 @@
+using UnityEngine;
+
+public class CoinMagnetism : MonoBehaviour {
+	private bool isMagnetised = false;
+	private Transform target;
+	
+	// Use this for initialization
+	void Start () {
+	
+	}
+	
+	// Update is called once per frame
+	void Update () {
+		if (isMagnetised && target) {
+			transform.parent.position = Vector3.MoveTowards(transform.position, target.position, Time.deltaTime * 25f);
+		}
+	}
+
+	
+	void OnTriggerEnter(Collider obj) {
+		if(!isMagnetised) {
+			target = obj.transform;
+			isMagnetised = true;
+		}
+	}
+}

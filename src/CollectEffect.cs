@@ -1,0 +1,19 @@
+using UnityEngine;
+
+public class CollectEffect : MonoBehaviour {
+
+    
+
+	void Start ()
+    {
+		
+	}
+	
+
+	void Update ()
+    {
+		
+	}
+
+    
+}
