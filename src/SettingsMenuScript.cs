@@ -11,6 +11,8 @@ public class SettingsMenuScript : MonoBehaviour
   {
     this.playerPrefsData = GameObject.FindGameObjectWithTag("Cake").GetComponent<PlayerPrefsData>();
     this.soundEffects = GameObject.FindGameObjectWithTag("Sound").GetComponent<SoundEffects>();
+    this.musicSlider.value = SoundEffects.fMusicLevel;
+    this.soundSlider.value = SoundEffects.fSoundLevel;
   }
 
   public void MusicSliderChange()
