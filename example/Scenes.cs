@@ -136,7 +136,7 @@ public static class Scenes
 		vc.dummyWheelLevel = Children(vc.stuntDummy, "Wheels", 4);
 		GameObject broken = New("BrokenBike", root);
 		BreakBike breakBike = broken.AddComponent<BreakBike>();
-		breakBike.bikeParts = Children(broken, "Part", 2);
+		breakBike.bikeParts = Children(broken, "Part", 2).Select((part, i) => At(part, 2 * i - 1, 1)).ToArray();
 		foreach (GameObject part in breakBike.bikeParts) part.AddComponent<AddExplosionForce>();
 		return root;
 	}
