@@ -29,6 +29,7 @@ public static class Scenes
 	{
 		GameObject go = new GameObject(name) { tag = tag };
 		go.transform.parent = parent?.transform;
+		go.transform.localPosition = Vector3.zero;
 		go.SetActive(active);
 		return go;
 	}
@@ -379,7 +380,7 @@ public static class Scenes
 		RandomMaterial paint = New("Car").AddComponent<RandomMaterial>();
 		paint.materials = new[] { new Material { name = "Red" }, new Material { name = "Blue" } };
 		paint.renderers = new[] { paint.gameObject.AddComponent<Renderer>() };
-		New("Smoke").AddComponent<ParticleSystem>().gameObject.AddComponent<DestroyParticles>();
+		New("SmokePuff").AddComponent<ParticleSystem>().gameObject.AddComponent<DestroyParticles>();
 		GameObject coin = At(New("Coin"), 20, 1);
 		Box("Magnet", coin, "Untagged", true).AddComponent<CoinMagnetism>();
 		GameObject rig = At(New("TestBike"), 0, -20);
