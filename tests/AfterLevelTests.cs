@@ -45,12 +45,13 @@ public class AfterLevelTests : GameTest
 		Engine.MousePosition = new Vector3(0, 300, 0);
 		Send("SlotMachine", "StartClick");
 		Run(0.1f);
-		Assert.True(Get<Animation>("Handle").isPlaying == false);
+		Assert.False(Get<Animation>("Handle").isPlaying);
 		Engine.MousePosition = new Vector3(0, 250, 0);
 		Run(0.05f);
 		Assert.True(Get<Animation>("Handle").isPlaying);
 		Run(3.5f);
 		Assert.True(Active("SuperTruck1"));
+		Assert.Equal(1, PlayerPrefs.GetInt("FreeSuperTruck1"));
 		Assert.Equal(3, Data.GetLastSlotLevel());
 		Assert.Equal(new Vector3(300, 0, 0), Find("Roll3").transform.localEulerAngles);
 		Run(4);

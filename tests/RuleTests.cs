@@ -77,7 +77,6 @@ public class RuleTests : GameTest
 	}
 
 	[Theory]
-	[InlineData(3, 0, "SuperTruck1", "FreeSuperTruck1")]
 	[InlineData(6, 0, "SuperTruck2", "FreeSuperTruck2")]
 	[InlineData(12, 0, "Coins", null)]
 	[InlineData(9, 35, "Coins", null)]
