@@ -25,7 +25,7 @@ public static class Program
 			string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
 			if (words.Length == 0) continue;
 			try { Run(words); }
-			catch (Exception e) when (e is FormatException || e is ArgumentException || e is IndexOutOfRangeException || e is NullReferenceException)
+			catch (Exception e) when (e is FormatException || e is ArgumentException || e is IndexOutOfRangeException)
 			{
 				Console.WriteLine("? " + line);
 			}

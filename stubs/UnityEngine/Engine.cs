@@ -51,12 +51,11 @@ namespace UnityEngine
 		}
 
 		/// <summary>Makes objects as a loader does: they wake after build returns, in the order they were made.</summary>
-		public static void Build(Action build)
+		static void Build(Action build)
 		{
 			int first = objects.Count;
 			hold++;
 			try { build(); } finally { hold--; }
-			if (hold > 0) return;
 			foreach (GameObject go in objects.Skip(first).ToList())
 				if (go.activeInHierarchy) WakeObject(go);
 		}
@@ -94,7 +93,7 @@ namespace UnityEngine
 			updateSeq++;
 			Each("Update");
 			FlushStarts();
-			Resume(r => r.wait == null || r.wait is WaitForSeconds w && Time.time >= w.until, r => r.seq < updateSeq);
+			Resume(r => !(r.wait is WaitForEndOfFrame) && !(r.wait is WaitForSeconds w && Time.time < w.until), r => r.seq < updateSeq);
 			FlushStarts();
 			Each("LateUpdate");
 			FlushStarts();
