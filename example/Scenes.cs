@@ -25,7 +25,7 @@ public static class Scenes
 		for (int level = 1; level <= 30; level++) Engine.AddScene("Level" + level, Level);
 	}
 
-	public static GameObject New(string name, GameObject parent = null, string tag = "Untagged", bool active = true)
+	static GameObject New(string name, GameObject parent = null, string tag = "Untagged", bool active = true)
 	{
 		GameObject go = new GameObject(name) { tag = tag };
 		go.transform.parent = parent?.transform;
@@ -48,7 +48,7 @@ public static class Scenes
 		return go;
 	}
 
-	static UILabel Label(string name, GameObject parent, bool active = true) => New(name, parent, "Untagged", active).AddComponent<UILabel>();
+	static UILabel Label(string name, GameObject parent) => New(name, parent).AddComponent<UILabel>();
 
 	static GameObject[] Children(GameObject parent, string prefix, int count, bool active = true) =>
 		Enumerable.Range(1, count).Select(i => New(prefix + i, parent, "Untagged", active)).ToArray();
@@ -61,8 +61,9 @@ public static class Scenes
 		cake.AddComponent<AchievementsManager>().unlockPrefab = Engine.MakePrefab(() =>
 		{
 			GameObject popup = New("AchievementUnlock");
-			popup.AddComponent<AchievementUnlock>().achievementHolder = New("Holder", popup);
-			Children(popup.transform.Find("Holder").gameObject, "Achievement", 15);
+			GameObject holder = New("Holder", popup);
+			popup.AddComponent<AchievementUnlock>().achievementHolder = holder;
+			Children(holder, "Achievement", 15);
 			return popup;
 		});
 		return cake;
