@@ -98,6 +98,15 @@ public static class Scenes
 		}).ToArray();
 	}
 
+	static Transform ParentOfFour(string child, GameObject parent)
+	{
+		GameObject go = New(child + "s", parent);
+		Children(go, child, 4);
+		return go.transform;
+	}
+
+	static Rigidbody Wheel(string name, GameObject parent, float x) => At(Box(name, parent), x, 0.5f).AddComponent<Rigidbody>();
+
 	static GameObject Vehicle()
 	{
 		GameObject root = New("Stigma", null, "Player");
@@ -121,20 +130,16 @@ public static class Scenes
 		vc.wheelLevel_F = Wheels(root, "FrontWheel", 1);
 		vc.rearWheel = vc.wheelLevel_R[0].GetComponent<Rigidbody>();
 		vc.frontWheel = vc.wheelLevel_F[0].GetComponent<Rigidbody>();
-		vc.engineParent = New("Engines", root).transform;
-		vc.boostParent = New("Boosts", root).transform;
-		Children(vc.engineParent.gameObject, "Engine", 4);
-		Children(vc.boostParent.gameObject, "Boost", 4);
+		vc.engineParent = ParentOfFour("Engine", root);
+		vc.boostParent = ParentOfFour("Boost", root);
 		vc.boostParticleParent = New("BoostParticles", root);
 		vc.shockF = New("ShockF", root);
 		vc.shockR = New("ShockR", root);
 		vc.smokeParent = New("Smoke", root);
 		vc.stuntDummy = New("StuntDummy", root, "Untagged", false);
 		vc.dummyBoostParticleParent = New("BoostParticles", vc.stuntDummy);
-		vc.dummyEngineParent = New("Engines", vc.stuntDummy).transform;
-		vc.dummyBoostParent = New("Boosts", vc.stuntDummy).transform;
-		Children(vc.dummyEngineParent.gameObject, "Engine", 4);
-		Children(vc.dummyBoostParent.gameObject, "Boost", 4);
+		vc.dummyEngineParent = ParentOfFour("Engine", vc.stuntDummy);
+		vc.dummyBoostParent = ParentOfFour("Boost", vc.stuntDummy);
 		vc.dummyWheelLevel = Children(vc.stuntDummy, "Wheels", 4);
 		GameObject broken = New("BrokenBike", root);
 		BreakBike breakBike = broken.AddComponent<BreakBike>();
@@ -273,8 +278,8 @@ public static class Scenes
 		AIVehicleController ai = root.AddComponent<AIVehicleController>();
 		ai.isControllable = false;
 		ai.body = At(New("Body", root), 0, 1.5f, 2, 0.5f).AddComponent<Rigidbody>();
-		ai.rearWheel = At(Box("RearWheel", root), -1, 0.5f).AddComponent<Rigidbody>();
-		ai.frontWheel = At(Box("FrontWheel", root), 1, 0.5f).AddComponent<Rigidbody>();
+		ai.rearWheel = Wheel("RearWheel", root, -1);
+		ai.frontWheel = Wheel("FrontWheel", root, 1);
 		ai.wheelModelR = New("Model", ai.rearWheel.gameObject).transform;
 		ai.wheelModelF = New("Model", ai.frontWheel.gameObject).transform;
 		Box("Trigger", ai.body.gameObject, "Untagged", true).AddComponent<AITrigger>();
@@ -388,8 +393,8 @@ public static class Scenes
 		At(Box("TestGround", rig), 0, -0.5f, 10, 1);
 		BikeTest bike = rig.AddComponent<BikeTest>();
 		bike.body = At(New("Body", rig), 0, 1.5f).AddComponent<Rigidbody>();
-		bike.rearWheel = At(Box("RearWheel", rig), -1, 0.5f).AddComponent<Rigidbody>();
-		bike.frontWheel = At(Box("FrontWheel", rig), 1, 0.5f).AddComponent<Rigidbody>();
+		bike.rearWheel = Wheel("RearWheel", rig, -1);
+		bike.frontWheel = Wheel("FrontWheel", rig, 1);
 		FakeWheels fake = New("FakeWheels", rig).AddComponent<FakeWheels>();
 		fake.realWheel = bike.rearWheel.transform;
 		fake.wheels = Children(fake.gameObject, "Wheel", 2).Select(w => w.transform).ToArray();
