@@ -201,6 +201,7 @@ public class InGameScript : MonoBehaviour {
 		menuState = MenuState.InGame;
 		
 		soundEffects.Play_BikeSounds(0);
+		soundEffects.Play_Music_Game();
 		soundEffects.gameBGM.volume = SoundEffects.fMusicLevel/5;
 	}
 	
@@ -319,6 +320,8 @@ public class InGameScript : MonoBehaviour {
 		
 		// Check Achivements
 		GameObject.FindGameObjectWithTag("Cake").GetComponent<AchievementsManager>().CheckLevelCompleteAchievements();
+		GameObject.FindGameObjectWithTag("Cake").GetComponent<AchievementsManager>().CheckStarAchievements();
+		GameObject.FindGameObjectWithTag("Cake").GetComponent<AchievementsManager>().CheckStuntAchievements();
 
 		playerPrefsData.SetFreeSuperTruck1Status(false);
 		playerPrefsData.SetFreeSuperTruck2Status(false);

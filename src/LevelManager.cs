@@ -22,11 +22,13 @@ public class LevelManager : MonoBehaviour
 		GlobalVars.jumpTarget = jumpTarget;
 		GlobalVars.crushCurrent = 0;
 		GlobalVars.jumpCurrent = 0;
+		GlobalVars.raceEndPos = 0;
 		SpawnVehicle(transform.position);
 	}
 
 	private void SpawnVehicle(Vector3 position)
 	{
+		VehicleController.bStuntCrash = false;
 		vehicle = Instantiate(vehiclePrefab, position, Quaternion.identity);
 		Camera.main.GetComponent<SmoothFollow>().target = vehicle.GetComponent<VehicleController>().body.transform.Find("CameraTarget");
 	}

@@ -31,6 +31,7 @@ public class SoundEffects : MonoBehaviour {
         playerPrefsData = GameObject.FindGameObjectWithTag("Cake").GetComponent<PlayerPrefsData>();
         
         SetMusicVolume();
+        SetSoundVolume();
         Play_Music_Menu();
         DontDestroyOnLoad(gameObject);
     }

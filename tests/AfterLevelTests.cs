@@ -75,6 +75,15 @@ public class AfterLevelTests : GameTest
 		Assert.Equal(-150, Find("Holder").transform.localPosition.y);
 		Run(2);
 		Assert.Empty(Object.FindObjectsOfType<AchievementUnlock>());
+		PlayerPrefs.SetInt("StuntsPerformed", 99);
+		for (int i = 0; i < 90; i++) Data.SetTaskStatus(i / 3, i % 3, i > 0 ? 1 : 0);
+		Load("Level1");
+		Run(3.3f);
+		Key(KeyCode.Z);
+		Run(0.5f);
+		Enter("Rider", "Finish");
+		Run(0.05f);
+		foreach (int unlocked in new[] { 7, 8, 9, 13 }) Assert.True(Data.GetAchievementStatus(unlocked));
 	}
 
 	[Fact]

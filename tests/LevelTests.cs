@@ -130,6 +130,15 @@ public class LevelTests : GameTest
 		Player.body.rotation = Quaternion.Euler(0, 0, 330);
 		Run(0.02f);
 		Assert.True(Active("Popup0"));
+		Run(1);
+		Key(KeyCode.Z);
+		Enter("StuntCheck", "Obstacle");
+		Run(0.05f);
+		Assert.True(GlobalVars.bRespawn);
+		Run(1.6f);
+		Key(KeyCode.Z);
+		Run(0.5f);
+		Assert.Equal(3, Data.GetStuntsPerformed());
 	}
 
 	[Fact]
@@ -157,6 +166,7 @@ public class LevelTests : GameTest
 	[Fact]
 	public void J14_Crash()
 	{
+		GlobalVars.raceEndPos = 2;
 		Race();
 		Enter("Rider", "Ground");
 		Run(0.05f);
@@ -167,6 +177,7 @@ public class LevelTests : GameTest
 		Assert.Equal(RigidbodyConstraints.None, Player.body.constraints);
 		Run(2);
 		Assert.Equal("LevelFailMenu", Application.loadedLevelName);
+		Assert.Equal("第0名", Text("Position"));
 	}
 
 	[Fact]
@@ -221,6 +232,7 @@ public class LevelTests : GameTest
 		Key(KeyCode.Escape);
 		Assert.Equal(1, Time.timeScale);
 		Assert.True(Active("InGame"));
+		Assert.True(Sound.gameBGM.isPlaying);
 		Key(KeyCode.R);
 		Run(0.05f);
 		Assert.Equal("Level1", Application.loadedLevelName);

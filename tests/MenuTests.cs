@@ -67,6 +67,7 @@ public class MenuTests : GameTest
 		Start();
 		Send("GameController", "ClickSettings");
 		Assert.Equal(0.4f, Sound.menuBGM.volume);
+		Assert.Equal(0.5f, Sound.otherSounds[0].volume);
 		Assert.Equal(0.4f, Get<UISlider>("SettingsMenu/MusicSlider").value);
 		Assert.Equal(0.5f, Get<UISlider>("SettingsMenu/SoundSlider").value);
 	}
