@@ -25,7 +25,7 @@ public static class Program
 			string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
 			if (words.Length == 0) continue;
 			try { Run(words); }
-			catch (Exception e) when (e is FormatException || e is ArgumentException || e is IndexOutOfRangeException)
+			catch (Exception e) when (e is FormatException || e is ArgumentException || e is IndexOutOfRangeException || e is InvalidCastException)
 			{
 				Console.WriteLine("? " + line);
 			}
@@ -40,11 +40,13 @@ public static class Program
 
 	static GameObject Find(string name) => GameObject.Find(name) ?? throw new ArgumentException(name);
 
+	static float Number(string word) => float.Parse(word, CultureInfo.InvariantCulture);
+
 	static void Run(string[] w)
 	{
 		switch (w[0])
 		{
-			case "wait": Wait(float.Parse(w[1], CultureInfo.InvariantCulture)); break;
+			case "wait": Wait(Number(w[1])); break;
 			case "key":
 				Engine.Press(Enum.Parse<KeyCode>(w[1]));
 				Engine.Frame(Frame);
@@ -53,9 +55,9 @@ public static class Program
 				break;
 			case "hold": Engine.Press(Enum.Parse<KeyCode>(w[1])); break;
 			case "release": Engine.Release(Enum.Parse<KeyCode>(w[1])); break;
-			case "mouse": Engine.MousePosition = new Vector3(float.Parse(w[1], CultureInfo.InvariantCulture), float.Parse(w[2], CultureInfo.InvariantCulture), 0); break;
+			case "mouse": Engine.MousePosition = new Vector3(Number(w[1]), Number(w[2]), 0); break;
 			case "send":
-				Find(w[1]).SendMessage(w[2], w.Length > 3 ? float.Parse(w[3], CultureInfo.InvariantCulture) : null);
+				Find(w[1]).SendMessage(w[2], w.Length > 4 ? new Vector3(Number(w[3]), Number(w[4]), Number(w[5])) : w.Length > 3 ? Number(w[3]) : null);
 				break;
 			case "enter":
 			case "exit": Engine.Contact(Find(w[1]), Find(w[2]), w[0] == "enter"); break;
@@ -92,7 +94,9 @@ public static class Program
 		foreach (Component c in go.GetComponents<Component>())
 		{
 			Type type = c.GetType();
-			var fields = type.GetFields(BindingFlags.Public | BindingFlags.Instance).Where(f => Plain(f.FieldType)).Select(f => f.Name + "=" + f.GetValue(c));
+			// A renderer's material shows from its shared field: reading `material` would make a copy.
+			var fields = type.GetFields(BindingFlags.Public | BindingFlags.Instance).Where(f => Plain(f.FieldType) || f.FieldType == typeof(Material))
+				.Select(f => f.Name + "=" + (f.GetValue(c) is Material m ? m.name + " offset=" + m.mainTextureOffset : f.GetValue(c)));
 			var props = type.GetProperties(BindingFlags.Public | BindingFlags.Instance)
 				.Where(p => Plain(p.PropertyType) && p.DeclaringType != typeof(Component) && p.DeclaringType != typeof(UnityEngine.Object) && p.GetIndexParameters().Length == 0)
 				.Select(p => p.Name + "=" + p.GetValue(c));

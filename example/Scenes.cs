@@ -61,9 +61,8 @@ public static class Scenes
 		cake.AddComponent<AchievementsManager>().unlockPrefab = Engine.MakePrefab(() =>
 		{
 			GameObject popup = New("AchievementUnlock");
-			GameObject holder = New("Holder", popup);
-			popup.AddComponent<AchievementUnlock>().achievementHolder = holder;
-			Children(holder, "Achievement", 15);
+			popup.AddComponent<AchievementUnlock>().achievementHolder = popup;
+			Children(popup, "Achievement", 15);
 			return popup;
 		});
 		return cake;
@@ -170,6 +169,8 @@ public static class Scenes
 		SettingsMenuScript settings = controller.AddComponent<SettingsMenuScript>();
 		settings.musicSlider = New("MusicSlider", panel).AddComponent<UISlider>();
 		settings.soundSlider = New("SoundSlider", panel).AddComponent<UISlider>();
+		settings.musicSlider.onChange.Add(settings.MusicSliderChange);
+		settings.soundSlider.onChange.Add(settings.SoundSliderChange);
 		return (settings.musicSlider, settings.soundSlider);
 	}
 
@@ -277,6 +278,7 @@ public static class Scenes
 		GameObject root = At(New(name), x, 0);
 		AIVehicleController ai = root.AddComponent<AIVehicleController>();
 		ai.isControllable = false;
+		ai.layerMask = ~0;
 		ai.body = At(New("Body", root), 0, 1.5f, 2, 0.5f).AddComponent<Rigidbody>();
 		ai.rearWheel = Wheel("RearWheel", root, -1);
 		ai.frontWheel = Wheel("FrontWheel", root, 1);
@@ -346,9 +348,9 @@ public static class Scenes
 		At(Box("Obstacle", null, "Obstacle"), 60, 0.5f);
 		At(Box("AutoBoost", null, "Boost", true), 40, 0.2f).AddComponent<AutoBoost>();
 		At(Box("AIStatusChange", null, "AIStatusChange", true), 80, 1);
-		GameObject crate = At(Box("Crate", null, "Untagged", true), 30, 0.5f);
-		crate.AddComponent<Renderer>();
-		BreakObject breakable = crate.AddComponent<BreakObject>();
+		GameObject crate = At(New("Crate"), 30, 0.5f), trigger = Box("Trigger", crate, "Untagged", true);
+		trigger.AddComponent<Renderer>();
+		BreakObject breakable = trigger.AddComponent<BreakObject>();
 		breakable.soundType = OneShots.Break;
 		breakable.single = New("Single", crate);
 		breakable.pieceGroup = New("Pieces", crate);
@@ -365,7 +367,7 @@ public static class Scenes
 			for (int half = 1; half <= 2; half++) Box("Half" + half, bgs.bg[i], "BG", true).AddComponent<BGTrigger>().bgNum = half;
 		}
 
-		New("MiniMap").AddComponent<CameraFollow2D>().target = GameObject.Find("AI1").transform;
+		New("MiniMap").AddComponent<CameraFollow2D>().target = GameObject.Find("AI1/Body").transform;
 		GameObject rain = At(New("Rain"), 0, 20);
 		rain.AddComponent<Renderer>();
 		rain.AddComponent<Rain>();

@@ -69,10 +69,10 @@ public class AfterLevelTests : GameTest
 		achievements.UnlockAchievement(5);
 		Assert.Single(Object.FindObjectsOfType<AchievementUnlock>());
 		Assert.True(Data.GetAchievementStatus(5));
-		Assert.True(Active("Holder/Achievement6"));
-		Assert.False(Active("Holder/Achievement1"));
+		Assert.True(Active("AchievementUnlock(Clone)/Achievement6"));
+		Assert.False(Active("AchievementUnlock(Clone)/Achievement1"));
 		Run(0.5f);
-		Assert.Equal(-150, Find("Holder").transform.localPosition.y);
+		Assert.Equal(-150, Find("AchievementUnlock(Clone)").transform.localPosition.y);
 		Run(2);
 		Assert.Empty(Object.FindObjectsOfType<AchievementUnlock>());
 		PlayerPrefs.SetInt("StuntsPerformed", 99);

@@ -250,6 +250,10 @@ public class LevelTests : GameTest
 		Race();
 		AIVehicleController ai = Get<AIVehicleController>("AI1");
 		Assert.True(ai.rearWheel.angularVelocity.z < 0);
+		Find("Obstacle").transform.position = ai.frontWheel.position + new Vector3(1.5f, 0, 0);
+		ai.body.angularVelocity = Vector3.zero;
+		Run(0.05f);
+		Assert.True(ai.body.angularVelocity.z > 0);
 		Engine.Contact(Find("AI1/Body/Trigger"), Find("AIStatusChange"), true);
 		Assert.Equal(0, ai.speed_AI);
 		Run(0.6f);
@@ -281,11 +285,12 @@ public class LevelTests : GameTest
 		Start();
 		Load("Level2");
 		Run(0.05f);
-		GameObject pieces = Find("Crate").transform.Find("Pieces").gameObject;
-		Enter("Crate", "Rider");
+		Enter("Crate/Trigger", "Rider");
 		Assert.Equal("Break", Sound.oneShot_Others.lastOneShot.name);
-		Assert.False(Active("Crate"));
-		Assert.True(pieces.activeSelf);
+		Assert.False(Active("Crate/Trigger"));
+		Assert.False(Active("Crate/Single"));
+		GameObject pieces = Find("Crate/Pieces");
+		Assert.True(pieces.activeInHierarchy);
 		Assert.NotNull(pieces.transform.GetChild(0).GetComponent<Rigidbody>());
 		Assert.Equal("破坏 4 个障碍物", Text("Task3"));
 		GameObject part = Find("BrokenBike/Part2");

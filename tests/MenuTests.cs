@@ -57,9 +57,7 @@ public class MenuTests : GameTest
 		Start();
 		Send("GameController", "ClickSettings");
 		Get<UISlider>("SettingsMenu/MusicSlider").value = 0.4f;
-		Send("GameController", "MusicSliderChange");
 		Get<UISlider>("SettingsMenu/SoundSlider").value = 0.5f;
-		Send("GameController", "SoundSliderChange");
 		Assert.Equal(0.4f, Sound.menuBGM.volume);
 		Assert.Equal(0.1f, Sound.gameBGM.volume);
 		Assert.Equal(0.5f, Sound.otherSounds[0].volume);

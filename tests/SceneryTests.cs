@@ -26,7 +26,7 @@ public class SceneryTests : GameTest
 	public void J26_CameraFollow2D()
 	{
 		Level();
-		Find("AI1").transform.position = new Vector3(7, 3, 0);
+		Find("AI1/Body").transform.position = new Vector3(7, 3, 0);
 		Run(0.05f);
 		Assert.Equal(new Vector3(7, 3, 0), Find("MiniMap").transform.position);
 	}

@@ -1,4 +1,6 @@
 // Stand-in for the NGUI interface kit: labels, sliders, buttons and tweens as plain state.
+using System;
+using System.Collections.Generic;
 using UnityEngine;
 
 public class UILabel : MonoBehaviour
@@ -8,7 +10,20 @@ public class UILabel : MonoBehaviour
 
 public class UISlider : MonoBehaviour
 {
-	public float value { get; set; } = 1f;
+	float current = 1f;
+	/// <summary>Run when the value changes while the slider is active in the hierarchy.</summary>
+	public List<Action> onChange = new List<Action>();
+
+	public float value
+	{
+		get => current;
+		set
+		{
+			if (value == current) return;
+			current = value;
+			if (gameObject.activeInHierarchy) foreach (Action handler in onChange) handler();
+		}
+	}
 }
 
 public class UIButton : MonoBehaviour

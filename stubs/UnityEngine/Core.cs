@@ -47,7 +47,7 @@ namespace UnityEngine
 		public static void Quit() { Engine.QuitCalled = true; }
 	}
 
-	/// <summary>Saved values in a plain text file, one "key TAB type TAB value" a line.</summary>
+	/// <summary>Saved values in a plain text file, one "key TAB value" a line.</summary>
 	public static class PlayerPrefs
 	{
 		static Dictionary<string, string> values;

@@ -127,6 +127,7 @@ namespace UnityEngine
 		public Color(float r, float g, float b, float a = 1f) { this.r = r; this.g = g; this.b = b; this.a = a; }
 		public static Color Lerp(Color x, Color y, float t) => new Color(
 			Mathf.Lerp(x.r, y.r, t), Mathf.Lerp(x.g, y.g, t), Mathf.Lerp(x.b, y.b, t), Mathf.Lerp(x.a, y.a, t));
+		public override string ToString() => $"({r:F2}, {g:F2}, {b:F2}, {a:F2})";
 	}
 
 	public static class Mathf
