@@ -96,7 +96,7 @@ public static class Program
 			Type type = c.GetType();
 			// A renderer's material shows from its shared field: reading `material` would make a copy.
 			var fields = type.GetFields(BindingFlags.Public | BindingFlags.Instance).Where(f => Plain(f.FieldType) || f.FieldType == typeof(Material))
-				.Select(f => f.Name + "=" + (f.GetValue(c) is Material m ? m.name + " offset=" + m.mainTextureOffset : f.GetValue(c)));
+				.Select(f => f.Name + "=" + (f.GetValue(c) switch { Material m => m.name + " offset=" + m.mainTextureOffset, var v => v }));
 			var props = type.GetProperties(BindingFlags.Public | BindingFlags.Instance)
 				.Where(p => Plain(p.PropertyType) && p.DeclaringType != typeof(Component) && p.DeclaringType != typeof(UnityEngine.Object) && p.GetIndexParameters().Length == 0)
 				.Select(p => p.Name + "=" + p.GetValue(c));

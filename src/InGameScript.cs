@@ -319,9 +319,10 @@ public class InGameScript : MonoBehaviour {
 		playerPrefsData.SetUnlockedLevelCount(GlobalVars.iCurrentLevel+1);
 		
 		// Check Achivements
-		GameObject.FindGameObjectWithTag("Cake").GetComponent<AchievementsManager>().CheckLevelCompleteAchievements();
-		GameObject.FindGameObjectWithTag("Cake").GetComponent<AchievementsManager>().CheckStarAchievements();
-		GameObject.FindGameObjectWithTag("Cake").GetComponent<AchievementsManager>().CheckStuntAchievements();
+		AchievementsManager achievementsManager = GameObject.FindGameObjectWithTag("Cake").GetComponent<AchievementsManager>();
+		achievementsManager.CheckLevelCompleteAchievements();
+		achievementsManager.CheckStarAchievements();
+		achievementsManager.CheckStuntAchievements();
 
 		playerPrefsData.SetFreeSuperTruck1Status(false);
 		playerPrefsData.SetFreeSuperTruck2Status(false);
