@@ -118,7 +118,7 @@ public class AIVehicleController : MonoBehaviour {
             frontWheel.maxAngularVelocity = rearWheel.maxAngularVelocity = speed * boostMultiplier * speed_AI;
 
             // Anti-Flip
-            if (body.transform.eulerAngles.z < -90)
+            if (body.transform.eulerAngles.z > 180 && body.transform.eulerAngles.z < 270)
             {
                 if (!inAir)
                 {

@@ -23,7 +23,7 @@ public class SmoothFollow : MonoBehaviour
 		
 		currentRotationAngle = Mathf.LerpAngle( currentRotationAngle , wantedRotationAngle , rotationDamping * Time.deltaTime) ;
 		
-		currentHeight = Mathf.Lerp (currentHeight , wantedHeight , heightDamping / 2) ;
+		currentHeight = Mathf.Lerp (currentHeight , wantedHeight , heightDamping * Time.deltaTime) ;
 		
 		var currentRotation = Quaternion.Euler( 0 , currentRotationAngle , 0) ;
 		

@@ -248,6 +248,12 @@ public class LevelTests : GameTest
 	public void J18_AIOpponents()
 	{
 		Race();
+		AIVehicleController ai2 = Get<AIVehicleController>("AI2");
+		ai2.transform.position += new Vector3(0, 10, 0);
+		ai2.body.rotation = Quaternion.Euler(0, 0, 260);
+		ai2.body.angularVelocity = Vector3.zero;
+		Run(0.05f);
+		Assert.True(ai2.body.angularVelocity.z > 0);
 		AIVehicleController ai = Get<AIVehicleController>("AI1");
 		Assert.True(ai.rearWheel.angularVelocity.z < 0);
 		Find("Obstacle").transform.position = ai.frontWheel.position + new Vector3(1.5f, 0, 0);

@@ -15,11 +15,12 @@ public class SceneryTests : GameTest
 	{
 		Level();
 		Player.transform.position = new Vector3(20, 4, 0);
-		Run(0.05f);
 		Transform camera = Find("Main Camera").transform;
+		float height = camera.position.y;
+		Run(1 / 60f);
 		Vector3 target = Find("CameraTarget").transform.position;
-		Assert.Equal(new Vector3(target.x, target.y + 5, target.z - 10), camera.position);
-		Assert.Equal(Quaternion.LookRotation(new Vector3(0, 0, 10), Vector3.up).eulerAngles, camera.eulerAngles);
+		Assert.Equal(new Vector3(target.x, height + (target.y + 5 - height) * 2 / 60, target.z - 10), camera.position);
+		Assert.Equal(Quaternion.LookRotation(target + new Vector3(0, 5, 0) - camera.position, Vector3.up).eulerAngles, camera.eulerAngles);
 	}
 
 	[Fact]
