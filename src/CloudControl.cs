@@ -21,11 +21,12 @@ public class CloudControl : MonoBehaviour
 		{
 			clouds[i] = transform.GetChild(i);
 		}
+		float start = clouds[clouds.Length -1].position.x, end = clouds[0].position.x;
 		//set random velocity and start position 
 		foreach (Transform tr in clouds)
 		{
 			tr.position += new Vector3( Random.Range(xDeviation_Min,xDeviation_Max),Random.Range(yDeviation_Min,yDeviation_Max),Random.Range(zDeviation_Min,zDeviation_Max));
-			tr.GetComponent<Cloud>().SetLimits(Random.Range(minSpeed,maxSpeed),clouds[clouds.Length -1].position.x,clouds[0].position.x);
+			tr.GetComponent<Cloud>().SetLimits(Random.Range(minSpeed,maxSpeed),start,end);
 		}
 	}
 }

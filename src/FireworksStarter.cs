@@ -26,6 +26,7 @@ public class FireworksStarter : MonoBehaviour
 
 	public void StopFireworks ()
 	{
+		StopAllCoroutines ();
 		for (int i = 0; i < leftFireworks.Length; i++) 
 		{
 			leftFireworks [i].gameObject.SetActive (false);

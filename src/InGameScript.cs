@@ -91,7 +91,7 @@ public class InGameScript : MonoBehaviour {
 					Resume();
 					break;
 				case MenuState.Settings:
-					ClickHome();
+					ExitSettings();
 					break;
 			}
 		}

@@ -59,7 +59,7 @@ public class LevelEndMenuScript : MonoBehaviour
 
 		//Determine the race position and the prize money for it
 		int prize = 0;
-		// Positions 4, 5 and any place outside 1 to 7 leave the prize at 0.
+		// Any place but 1 to 3 leaves the prize at 0.
 		switch(GlobalVars.raceEndPos)
 		{
 		case 1:
@@ -82,11 +82,9 @@ public class LevelEndMenuScript : MonoBehaviour
 			break;
 		case 6:
 			position.text = "第六名!";
-			prize = 50;
 			break;
 		case 7:
 			position.text = "第七名!";
-			prize = 50;
 			break;
 		default:
 			position.text = string.Format("第{0}名", GlobalVars.raceEndPos);

@@ -492,7 +492,7 @@ public class VehicleController : MonoBehaviour
   {
     this.bStuntOn = false;
     this.body.transform.GetChild(0).gameObject.SetActive(true);
-    this.shockF.SetActive(false);
+    this.shockF.SetActive(true);
     this.shockR.SetActive(true);
     this.wheelModelR.gameObject.SetActive(true);
     this.wheelModelF.gameObject.SetActive(true);

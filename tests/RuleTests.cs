@@ -105,8 +105,8 @@ public class RuleTests : GameTest
 	[InlineData(3, "第三名!", 50)]
 	[InlineData(4, "第四名!", 0)]
 	[InlineData(5, "第五名!", 0)]
-	[InlineData(6, "第六名!", 50)]
-	[InlineData(7, "第七名!", 50)]
+	[InlineData(6, "第六名!", 0)]
+	[InlineData(7, "第七名!", 0)]
 	[InlineData(8, "第8名", 0)]
 	public void LevelEndMenu_PlaceLabelAndPrize(int place, string label, int prize)
 	{
@@ -293,7 +293,7 @@ public class RuleTests : GameTest
 	}
 
 	[Fact]
-	public void InGame_PauseHoldsTheCountdownAndEscapeFromSettingsGoesHome()
+	public void InGame_PauseHoldsTheCountdownAndEscapeFromSettingsGoesBackToPause()
 	{
 		Start();
 		Load("Level1");
@@ -309,7 +309,7 @@ public class RuleTests : GameTest
 		Send("GameController", "ClickSettingsFromPause");
 		Key(KeyCode.Escape);
 		Run(0.05f);
-		Assert.Equal("MainMenu", Application.loadedLevelName);
+		Assert.True(Active("PauseMenu"));
 	}
 
 	[Theory]

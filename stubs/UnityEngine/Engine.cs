@@ -161,7 +161,7 @@ namespace UnityEngine
 			foreach (MonoBehaviour mb in go.components.OfType<MonoBehaviour>().ToList())
 			{
 				if (mb.awoken && mb.enabled) Call(mb, "OnDisable");
-				routines.RemoveAll(r => r.owner == mb);
+				StopCoroutines(mb);
 			}
 			foreach (Transform child in go.transform.Children.ToList())
 				if (child.gameObject.activeSelf) Deactivate(child.gameObject);
@@ -220,6 +220,8 @@ namespace UnityEngine
 			Step(c);
 			return c;
 		}
+
+		internal static void StopCoroutines(MonoBehaviour owner) => routines.RemoveAll(r => r.owner == owner);
 
 		static void Step(Coroutine c)
 		{

@@ -74,6 +74,7 @@ namespace UnityEngine
 		internal bool awoken, started;
 
 		public Coroutine StartCoroutine(IEnumerator routine) => Engine.Run(this, routine);
+		public void StopAllCoroutines() => Engine.StopCoroutines(this);
 		public bool IsInvoking(string methodName) => false;
 		public void CancelInvoke(string methodName) { }
 	}
