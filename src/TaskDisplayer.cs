@@ -38,12 +38,12 @@ public class TaskDisplayer : MonoBehaviour
 
         switch (taskList)
         {
-            case TaskList.Mission01: taskText.text = string.Format("旋转 {0} 次", count); break;
-            case TaskList.Mission02: taskText.text = string.Format("翻滚360° {0} 次", count); break;
-            case TaskList.Mission03: taskText.text = string.Format("侧滚翻 {0} 次", count); break;
-            case TaskList.Mission04: taskText.text = string.Format("破坏 {0} 个障碍物", count); break;
-            case TaskList.Mission05: taskText.text = string.Format("撞毁 {0} 辆汽车", count); break;
-            case TaskList.Mission06: taskText.text = string.Format("跳跃 {0} 米", count); break;
+            case TaskList.Stunt1: taskText.text = string.Format("旋转 {0} 次", count); break;
+            case TaskList.Stunt2: taskText.text = string.Format("翻滚360° {0} 次", count); break;
+            case TaskList.Stunt3: taskText.text = string.Format("侧滚翻 {0} 次", count); break;
+            case TaskList.BreakObjects: taskText.text = string.Format("破坏 {0} 个障碍物", count); break;
+            case TaskList.CrushCars: taskText.text = string.Format("撞毁 {0} 辆汽车", count); break;
+            case TaskList.Distance: taskText.text = string.Format("跳跃 {0} 米", count); break;
         }
 
         // At zero the text is still written first, then the object is deactivated, so a later
