@@ -82,7 +82,7 @@ public class SelectionMenuScript : MonoBehaviour
 
   private IEnumerator LevelMenuSwitch()
   {
-    yield return (object) new WaitForEndOfFrame();
+    yield return new WaitForEndOfFrame();
     if (SelectionMenuScript.currentSet > 0)
     {
       --SelectionMenuScript.currentSet;

@@ -95,9 +95,7 @@ public class VehicleController : MonoBehaviour
     this.tCameraTarget = this.body.transform.Find("CameraTarget");
     Physics.IgnoreLayerCollision(LayerMask.NameToLayer("Motorcycle"), LayerMask.NameToLayer("Ragdoll"));
     Physics.IgnoreLayerCollision(LayerMask.NameToLayer("Motorcycle"), LayerMask.NameToLayer("Motorcycle"));
-    float speed = this.speed;
-    this.frontWheel.maxAngularVelocity = speed;
-    this.rearWheel.maxAngularVelocity = speed;
+    this.frontWheel.maxAngularVelocity = this.rearWheel.maxAngularVelocity = this.speed;
     this.boostParticleParent.SetActive(false);
     this.dummyBoostParticleParent.SetActive(false);
     VehicleController.isControllable = false;
@@ -229,7 +227,7 @@ public class VehicleController : MonoBehaviour
         this.brake = true;
       else
         this.brake = false;
-      if ((Input.GetKey(KeyCode.B) || Input.GetKey(KeyCode.Space) || this.inGameScript.bBoost) && (double) VehicleController.boostTimer > 0.0 || this.bAutoBoost)
+      if ((Input.GetKey(KeyCode.B) || Input.GetKey(KeyCode.Space) || this.inGameScript.bBoost) && VehicleController.boostTimer > 0.0f || this.bAutoBoost)
       {
         this.soundEffects.Play_BikeSounds(4);
         if (this.inAir_Front || this.inAir_Rear)
@@ -253,7 +251,7 @@ public class VehicleController : MonoBehaviour
       }
       else
       {
-        if ((double) this.boostMultiplier > 1.0)
+        if (this.boostMultiplier > 1f)
           this.boostMultiplier -= Time.deltaTime * 2f;
         else
           this.boostMultiplier = 1f;
@@ -264,14 +262,14 @@ public class VehicleController : MonoBehaviour
           this.soundEffects.Stop_BikeSounds(4);
         }
       }
-      if ((double) this.body.rotation.eulerAngles.z > 210.0 && (double) this.body.rotation.eulerAngles.z < 220.0)
+      if (this.body.rotation.eulerAngles.z > 210f && this.body.rotation.eulerAngles.z < 220f)
         this.flip = true;
-      if ((double) this.body.rotation.eulerAngles.z > 320.0 && this.flip)
+      if (this.body.rotation.eulerAngles.z > 320f && this.flip)
       {
         this.flip = false;
         this.inGameScript.ActivatePopup(0);
       }
-      if ((double) this.body.rotation.eulerAngles.z < 30.0 && this.flip)
+      if (this.body.rotation.eulerAngles.z < 30f && this.flip)
       {
         this.flip = false;
         this.inGameScript.ActivatePopup(1);
@@ -288,8 +286,8 @@ public class VehicleController : MonoBehaviour
       VehicleController.crashed = true;
       if (!RiderTrigger.bFinishBarrel && !this.inGameScript.bLevelComplete)
         this.inGameScript.DisplayLevelFailed();
-      Object.Destroy((Object) this.rearWheel.GetComponent<ConfigurableJoint>());
-      Object.Destroy((Object) this.frontWheel.GetComponent<ConfigurableJoint>());
+      Object.Destroy(this.rearWheel.GetComponent<ConfigurableJoint>());
+      Object.Destroy(this.frontWheel.GetComponent<ConfigurableJoint>());
       this.soundEffects.Stop_BikeSounds(1);
       this.soundEffects.Stop_BikeSounds(3);
       this.soundEffects.Stop_BikeSounds(0);
@@ -311,16 +309,13 @@ public class VehicleController : MonoBehaviour
     this.wheelModelR.Rotate(this.rearWheel.angularVelocity);
     if (!VehicleController.isControllable)
       return;
-    float maxVelocity;
     if (this.accelerate)
     {
       this.rearWheel.drag = 0.0f;
       this.frontWheel.drag = 0.0f;
       this.rearWheel.AddTorque(0.0f, 0.0f, -this.speed * this.boostMultiplier, ForceMode.VelocityChange);
       this.frontWheel.AddTorque(0.0f, 0.0f, -this.speed * this.boostMultiplier, ForceMode.VelocityChange);
-      maxVelocity = this.speed * this.boostMultiplier;
-      this.frontWheel.maxAngularVelocity = maxVelocity;
-      this.rearWheel.maxAngularVelocity = maxVelocity;
+      this.frontWheel.maxAngularVelocity = this.rearWheel.maxAngularVelocity = this.speed * this.boostMultiplier;
       this.soundEffects.Play_BikeMove();
       this.soundEffects.Stop_BikeSounds(0);
     }
@@ -330,9 +325,7 @@ public class VehicleController : MonoBehaviour
     {
       this.rearWheel.AddTorque(0.0f, 0.0f, this.speed / this.boostMultiplier, ForceMode.VelocityChange);
       this.frontWheel.AddTorque(0.0f, 0.0f, this.speed / this.boostMultiplier, ForceMode.VelocityChange);
-      maxVelocity = this.speed / this.boostMultiplier;
-      this.frontWheel.maxAngularVelocity = maxVelocity;
-      this.rearWheel.maxAngularVelocity = maxVelocity;
+      this.frontWheel.maxAngularVelocity = this.rearWheel.maxAngularVelocity = this.speed / this.boostMultiplier;
       this.soundEffects.Play_BikeMove();
       this.soundEffects.Stop_BikeSounds(0);
     }
@@ -408,7 +401,7 @@ public class VehicleController : MonoBehaviour
     switch (stuntNum)
     {
       case 0:
-        while ((double) v.y < 360.0)
+        while (v.y < 360f)
         {
           v += new Vector3(0.0f, 360f * Time.deltaTime * 2.2f, 0.0f);
           this.stuntDummy.transform.localEulerAngles = v;
@@ -417,7 +410,7 @@ public class VehicleController : MonoBehaviour
             this.StuntEnd();
             yield break;
           }
-          yield return (object) new WaitForEndOfFrame();
+          yield return new WaitForEndOfFrame();
         }
         this.stuntDummy.transform.localEulerAngles = Vector3.zero;
         if (!VehicleController.bStuntCrash)
@@ -429,7 +422,7 @@ public class VehicleController : MonoBehaviour
         }
         break;
       case 1:
-        while ((double) v.x < 360.0)
+        while (v.x < 360f)
         {
           v += new Vector3(360f * Time.deltaTime * 1.6f, 0.0f, 0.0f);
           this.stuntDummy.transform.localEulerAngles = v;
@@ -438,7 +431,7 @@ public class VehicleController : MonoBehaviour
             this.StuntEnd();
             yield break;
           }
-          yield return (object) new WaitForEndOfFrame();
+          yield return new WaitForEndOfFrame();
         }
         this.stuntDummy.transform.localEulerAngles = Vector3.zero;
         if (!VehicleController.bStuntCrash)
@@ -450,7 +443,7 @@ public class VehicleController : MonoBehaviour
         }
         break;
       case 2:
-        while ((double) v.y < 360.0)
+        while (v.y < 360f)
         {
           v += new Vector3(360f * Time.deltaTime * 1f, 360f * Time.deltaTime * 1f, 0.0f);
           this.stuntDummy.transform.localEulerAngles = v;
@@ -459,7 +452,7 @@ public class VehicleController : MonoBehaviour
             this.StuntEnd();
             yield break;
           }
-          yield return (object) new WaitForEndOfFrame();
+          yield return new WaitForEndOfFrame();
         }
         this.stuntDummy.transform.localEulerAngles = Vector3.zero;
         if (!VehicleController.bStuntCrash)
@@ -472,7 +465,7 @@ public class VehicleController : MonoBehaviour
         break;
     }
     this.StuntEnd();
-    yield return (object) null;
+    yield return null;
   }
 
   private void StuntStart()
@@ -504,12 +497,12 @@ public class VehicleController : MonoBehaviour
 
   public void DamageVehicle()
   {
-    LevelManager component = GameObject.FindGameObjectWithTag("GameController").GetComponent<LevelManager>();
+    LevelManager levelManager = GameObject.FindGameObjectWithTag("GameController").GetComponent<LevelManager>();
     if (this.vehicleNum < 3)
-      component.SetRespawn(new Vector3(this.body.transform.position.x, this.body.transform.position.y + 2f, 0.0f));
+      levelManager.SetRespawn(new Vector3(this.body.transform.position.x, this.body.transform.position.y + 2f, 0.0f));
     else
-      component.SetRespawn(new Vector3(this.body.transform.position.x, this.body.transform.position.y + 0.4f, 0.0f));
-    component.RespawnLevel();
+      levelManager.SetRespawn(new Vector3(this.body.transform.position.x, this.body.transform.position.y + 0.4f, 0.0f));
+    levelManager.RespawnLevel();
   }
 
   public void ResetBoost()
@@ -520,16 +513,16 @@ public class VehicleController : MonoBehaviour
 
   public void BoostPicked()
   {
-    VehicleController.boostTimer += this.boostMaxTimer / (float) (1 + (this.vehicleNum + 1));
-    if ((double) VehicleController.boostTimer > (double) this.boostMaxTimer)
+    VehicleController.boostTimer += this.boostMaxTimer / (1 + (this.vehicleNum + 1));
+    if (VehicleController.boostTimer > this.boostMaxTimer)
       VehicleController.boostTimer = this.boostMaxTimer;
     this.inGameScript.SetBoostBarValue(VehicleController.boostTimer / this.boostMaxTimer);
   }
 
   public void IncrementBoost(float value)
   {
-    VehicleController.boostTimer += value / (float) (this.vehicleNum + 1) * this.boostMaxTimer;
-    if ((double) VehicleController.boostTimer > (double) this.boostMaxTimer)
+    VehicleController.boostTimer += value / (this.vehicleNum + 1) * this.boostMaxTimer;
+    if (VehicleController.boostTimer > this.boostMaxTimer)
       VehicleController.boostTimer = this.boostMaxTimer;
     this.inGameScript.SetBoostBarValue(VehicleController.boostTimer / this.boostMaxTimer);
   }
@@ -543,17 +536,17 @@ public class VehicleController : MonoBehaviour
   {
     this.bAutoBoost = true;
     float timer = duration;
-    while ((double) timer > 0.0)
+    while (timer > 0.0f)
     {
       timer -= Time.deltaTime;
-      yield return (object) null;
+      yield return null;
     }
     this.bAutoBoost = false;
   }
 
   public void BoostMultiplier(int multiplier)
   {
-    this.boostMaxTimer *= (float) multiplier;
+    this.boostMaxTimer *= multiplier;
     this.ResetBoost();
   }
 
@@ -564,14 +557,14 @@ public class VehicleController : MonoBehaviour
 
   private IEnumerator RespawnBlink()
   {
-    yield return (object) new WaitForEndOfFrame();
+    yield return new WaitForEndOfFrame();
     this.StuntStart();
     float timer = 1.5f;
-    while ((double) timer > 0.0)
+    while (timer > 0.0f)
     {
       this.stuntDummy.SetActive(!this.stuntDummy.activeSelf);
       timer -= Time.deltaTime * 4f;
-      yield return (object) new WaitForSeconds(Time.deltaTime * 3f);
+      yield return new WaitForSeconds(Time.deltaTime * 3f);
     }
     this.StuntEnd();
     VehicleController.isControllable = true;

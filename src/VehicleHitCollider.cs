@@ -7,14 +7,14 @@ public class VehicleHitCollider : MonoBehaviour
 
   private void Update()
   {
-    if ((double) this.timer <= 0.0)
+    if (this.timer <= 0.0f)
       return;
     this.timer -= Time.deltaTime;
   }
 
   private void OnTriggerEnter(Collider obj)
   {
-    if ((double) this.timer > 0.0 || !(obj.tag == "Obstacle"))
+    if (this.timer > 0.0f || obj.tag != "Obstacle")
       return;
     GameObject.FindGameObjectWithTag("Player").GetComponent<VehicleController>().DamageVehicle();
     this.timer = this.defaultTimer;
