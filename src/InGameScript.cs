@@ -306,7 +306,7 @@ public class InGameScript : MonoBehaviour {
 	{
 		for(int i = 0; i < 10; i++)
 		{
-			Instantiate(StarParticle, pos, Quaternion.Euler(new Vector3(0.0f, 0.0f, (float)(-i*25))));
+			Instantiate(StarParticle, pos, Quaternion.Euler(new Vector3(0.0f, 0.0f, -i*25)));
 			yield return new WaitForSeconds(0.04f);
 		}
 	}

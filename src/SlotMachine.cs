@@ -193,26 +193,26 @@ public class SlotMachine : MonoBehaviour
 	{
 		StartCoroutine (DisplayPrize ());
 
-		switch ((int)rollImages [0]) 
+		switch (rollImages [0]) 
 		{
-		case (int)RollImages.Coin:
+		case RollImages.Coin:
 			// The coin prize scales with level, e.g. 250 × 12 = 3000 at level 12; DisplayPrize
 			// shows the same sum.
 			playerPrefsData.IncrementTotalMoney (250 * playerPrefsData.GetUnlockedLevelCount ());
 			break;
-		case (int)RollImages.PowerMagnet:
+		case RollImages.PowerMagnet:
 			playerPrefsData.SetFreePowerMagnetStatus (true);
 			break;
-		case (int)RollImages.PowerBoost:
+		case RollImages.PowerBoost:
 			playerPrefsData.SetFreePowerBoostStatus (true);
 			break;
-		case (int)RollImages.FreeUpgrade:
+		case RollImages.FreeUpgrade:
 			playerPrefsData.SetFreeUpgradeStatus (true);
 			break;
-		case (int)RollImages.SuperTruck1:
+		case RollImages.SuperTruck1:
 			playerPrefsData.SetFreeSuperTruck1Status (true);
 			break;
-		case (int)RollImages.SuperTruck2:
+		case RollImages.SuperTruck2:
 			playerPrefsData.SetFreeSuperTruck2Status (true);
 			break;
 		}
