@@ -33,7 +33,6 @@ using UnityEngine;
 			float tempTime = 0f;
 			
 			Vector3 iniPos = transform.localPosition;		
-			Vector3 tarPos = newPos;
 			
 			float iniDist = scriptSmoothFollow.distance;
 			float iniHeight = scriptSmoothFollow.height;
@@ -43,7 +42,7 @@ using UnityEngine;
 			{
 				tempTime += Time.deltaTime;
 				t = tempTime / 0.8f;
-				transform.localPosition = Vector3.Lerp(iniPos, tarPos, t);
+				transform.localPosition = Vector3.Lerp(iniPos, newPos, t);
 				scriptSmoothFollow.distance = Mathf.Lerp(iniDist, camDist, t * 2);
 				scriptSmoothFollow.height = Mathf.Lerp(iniHeight, camHeight, t * 2);
 				Camera.main.transform.eulerAngles = new Vector3(Camera.main.transform.eulerAngles.x, 
@@ -60,7 +59,6 @@ using UnityEngine;
 			float tempTime = 0f;
 			
 			Vector3 iniPos = transform.localPosition;		
-			Vector3 tarPos = newPos;
 			
 			float iniDist = scriptSmoothFollow.distance;
 			float iniHeight = scriptSmoothFollow.height;
@@ -73,7 +71,7 @@ using UnityEngine;
 			{
 				tempTime += Time.deltaTime;
 				t = tempTime / duration;
-				transform.localPosition = Vector3.Lerp(iniPos, tarPos, t);
+				transform.localPosition = Vector3.Lerp(iniPos, newPos, t);
 				scriptSmoothFollow.distance = Mathf.Lerp(iniDist, camDist, t * 3);
 				scriptSmoothFollow.height = Mathf.Lerp(iniHeight, camHeight, t * 2);
 				Camera.main.transform.eulerAngles = new Vector3(Camera.main.transform.eulerAngles.x, 
