@@ -164,14 +164,13 @@ public static class Scenes
 		New("AdBanner").AddComponent<AD_Banner>();
 	}
 
-	static (UISlider music, UISlider sound) Settings(GameObject controller, GameObject panel)
+	static void Settings(GameObject controller, GameObject panel)
 	{
 		SettingsMenuScript settings = controller.AddComponent<SettingsMenuScript>();
 		settings.musicSlider = New("MusicSlider", panel).AddComponent<UISlider>();
 		settings.soundSlider = New("SoundSlider", panel).AddComponent<UISlider>();
 		settings.musicSlider.onChange.Add(settings.MusicSliderChange);
 		settings.soundSlider.onChange.Add(settings.SoundSliderChange);
-		return (settings.musicSlider, settings.soundSlider);
 	}
 
 	static void MainMenu()
